@@ -14,10 +14,14 @@ public class VideoTimeLevel : MonoBehaviour
 
     void Awake()
     {
+        AdsControl.Instance.onRewardComplete += onReliveComplete;
+        AdsControl.Instance.onVideoClosed += onVideoClosed;
     }
 
     void OnDestroy()
     {
+        AdsControl.Instance.onRewardComplete -= onReliveComplete;
+        AdsControl.Instance.onVideoClosed -= onVideoClosed;
     }
 
     void OnEnable()
@@ -81,7 +85,7 @@ public class VideoTimeLevel : MonoBehaviour
     {
         if (from == "relive")
         {
-            StartCoroutine(showResult());
+            StartCoroutine("showResult");
         }
     }
 
@@ -90,7 +94,7 @@ public class VideoTimeLevel : MonoBehaviour
         if (from == "relive")
         {
             StopCoroutine("showResult");
-            manager.GenPlayer();
+            manderman.WatchVideo();
         }
     }
 }

@@ -16,10 +16,14 @@ public class VideoTimeLimit : MonoBehaviour
     {
         // The last instance to wake is the one other code reaches through Instance.
         Instance = this;
+        AdsControl.Instance.onReliveComplete += onReliveComplete;
+        AdsControl.Instance.onVideoClosed += onVideoClosed;
     }
 
     void OnDestroy()
     {
+        AdsControl.Instance.onReliveComplete -= onReliveComplete;
+        AdsControl.Instance.onVideoClosed -= onVideoClosed;
     }
 
     void OnEnable()
@@ -78,7 +82,7 @@ public class VideoTimeLimit : MonoBehaviour
     {
         if (from == "relive")
         {
-            StartCoroutine(showResult());
+            StartCoroutine("showResult");
         }
     }
 
