@@ -100,7 +100,10 @@ public static class Host
             default:
                 return "unknown command " + words[0] + " (click NAME, key escape, drag X Y, release, wait SECONDS, open SCENE)";
         }
+        string scene = SceneManager.GetActiveScene().name;
         Engine.Frame();
+        // A scene loaded at the end of this frame shows after its scripts' Start, in the next one.
+        if (SceneManager.GetActiveScene().name != scene) Engine.Frame();
         return null;
     }
 

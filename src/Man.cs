@@ -72,8 +72,7 @@ public class Man : MonoBehaviour
         {
             target.HPSlider.fillAmount = target.HP / target.HP_BASE;
         }
-        // Only the player's hits that do damage pay coins.
-        if (this is ManPlayer && enabled && damage > 0f)
+        if (this is ManPlayer && enabled)
         {
             earnCoins(targetCollider.tag);
         }

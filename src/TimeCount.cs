@@ -39,9 +39,7 @@ public class TimeCount : MonoBehaviour
         return (int)value;
     }
 
-    /// <summary>
-    /// After a revive: continues from value.
-    /// </summary>
+    // After a revive: counts on from value.
     public void revoid(float value)
     {
         this.value = value;

@@ -32,8 +32,9 @@ static class Play
         return Host.Screen();
     }
 
+    /// <summary>The newest one, active and enabled.</summary>
     public static T Find<T>() where T : Component
-        => Engine.Objects.Select(o => o.GetComponent<T>()).FirstOrDefault(c => c && c.isActiveAndEnabled());
+        => Engine.Objects.Select(o => o.GetComponent<T>()).LastOrDefault(c => c && c.isActiveAndEnabled());
 
     static bool isActiveAndEnabled(this Component c) => !(c is Behaviour b) || b.isActiveAndEnabled;
 
