@@ -53,7 +53,7 @@ namespace UnityEngine
     /// <summary>A wall: it touches circles only.</summary>
     public class BoxCollider2D : Collider2D
     {
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
     }
 
     public struct ContactPoint2D
@@ -120,7 +120,7 @@ namespace UnityEngine
             Vector2 d = closest - ca.center;
             float dist = d.magnitude;
             if (dist >= reach + ContactOffset) return false;
-            n = dist > 1e-5f ? d / dist : Vector2.right;
+            n = dist > 1e-5f ? d / dist : new Vector2(1, 0);
             overlap = reach - dist;
             point = ca.center + n * (ca.worldRadius - Mathf.Max(0f, overlap) / 2f);
             return true;

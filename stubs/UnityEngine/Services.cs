@@ -67,17 +67,12 @@ namespace UnityEngine
 
         static void set(string key, string value) { prefs[key] = value; Save(); }
         public static void Save() => File.WriteAllText(file, JsonSerializer.Serialize(prefs));
-        public static bool HasKey(string key) => prefs.ContainsKey(key);
-        public static void DeleteKey(string key) { prefs.Remove(key); Save(); }
         public static void DeleteAll() { prefs.Clear(); Save(); }
         public static void SetString(string key, string value) => set(key, value);
         public static void SetInt(string key, int value) => set(key, value.ToString(CultureInfo.InvariantCulture));
-        public static void SetFloat(string key, float value) => set(key, value.ToString(CultureInfo.InvariantCulture));
         public static string GetString(string key, string defaultValue = "") => prefs.TryGetValue(key, out var v) ? v : defaultValue;
         public static int GetInt(string key, int defaultValue = 0)
             => int.TryParse(GetString(key, null), NumberStyles.Integer, CultureInfo.InvariantCulture, out int v) ? v : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f)
-            => float.TryParse(GetString(key, null), NumberStyles.Float, CultureInfo.InvariantCulture, out float v) ? v : defaultValue;
     }
 
     public class TextAsset : Object
@@ -128,10 +123,8 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        public float volume = 1f;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = clip != null; }
-        public void Stop() { isPlaying = false; }
         /// <summary>Nothing is heard.</summary>
         public void PlayOneShot(AudioClip oneShot) { }
     }
