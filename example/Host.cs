@@ -43,8 +43,8 @@ public static class Host
         quit = false;
         dragging = null;
         SceneManager.LoadScene("Welcome");
-        Engine.Frame();
-        Engine.Frame();
+        // Welcome loads, its Start loads the next scene, whose Start runs in the third frame.
+        Engine.Run(3 * Engine.FrameTime);
     }
 
     /// <summary>Runs one command; returns what the host has to say about it, or null.</summary>
