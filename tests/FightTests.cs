@@ -7,10 +7,7 @@ public class FightTests
     [Fact]
     public void APartHurtsOnlyTheTagsItListsOnceIn05SecondsAndNeverAFighterItAvoids()
     {
-        Play.Fight(0);
-        ManPlayer player = Play.Player;
-        ManAI ai = Play.AI;
-        ai.enabled = false;
+        var (player, ai) = Play.StillFight();
         float hp = ai.HP;
         Play.Touch(Play.Part(player, "weaponAttack"), Play.Part(ai, "head"));
         Assert.Equal(hp - 20, ai.HP);
@@ -30,10 +27,7 @@ public class FightTests
     [Fact]
     public void HitsInARowEarnTheirPartsCoinsPlusAGrowingComboBonus()
     {
-        Play.Fight(0);
-        ManPlayer player = Play.Player;
-        ManAI ai = Play.AI;
-        ai.enabled = false;
+        var (player, ai) = Play.StillFight();
         ai.HP = ai.HP_BASE = 1000;
         for (int i = 0; i < 3; i++)
         {
@@ -72,10 +66,7 @@ public class FightTests
     [Fact]
     public void TheFightCameraZoomsOutToAtMost11AndInToAtLeast7()
     {
-        Play.Fight(0);
-        ManPlayer player = Play.Player;
-        ManAI ai = Play.AI;
-        ai.enabled = false;
+        var (player, ai) = Play.StillFight();
         Camera camera = Camera.main;
         player.transform.position = new Vector3(-14f, 0f);
         ai.transform.position = new Vector3(14f, 0f);

@@ -26,6 +26,15 @@ static class Play
         Do("open OneLevel_gaint", "wait 4.2");
     }
 
+    /// <summary>The first level's fight with the AI standing still; its parts keep their owner.</summary>
+    public static (ManPlayer, ManAI) StillFight()
+    {
+        Fight(0);
+        ManAI ai = AI;
+        ai.enabled = false;
+        return (Player, ai);
+    }
+
     public static string Do(params string[] commands)
     {
         foreach (string c in commands) Assert.Null(Host.Execute(c));
