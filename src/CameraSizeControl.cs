@@ -27,9 +27,9 @@ public class CameraSizeControl : MonoBehaviour
         {
             devWidth = 19.2f;
             devHeight = 10.8f;
-            // Only screens wider than 16:9 change the size; they then show exactly 19.2 units
+            // Only screens narrower than 16:9 change the size; they then show exactly 19.2 units
             // across.
-            if ((devWidth / ratio) < devHeight)
+            if ((devWidth / ratio) > devHeight)
             {
                 Debug.Log("new orthographicSize = " + (devWidth / (2.0f * ratio)));
                 GetComponent<Camera>().orthographicSize = devWidth / (2.0f * ratio);

@@ -181,6 +181,7 @@ public class CharacterSelectManager : MonoBehaviour
         if (character.cost.Equals(1))
         {
             tvBtn.SetActive(!unlock);
+            unlockBtn.transform.Find("Text").GetComponent<Text>().text = "未解锁";
         }
         else if (character.cost.Equals(0))
         {

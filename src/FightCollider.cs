@@ -216,7 +216,7 @@ public class FightCollider : MonoBehaviour
 
     /// <summary>
     /// Uses real time, so pause and timeScale don't affect it. A different opponent is always
-    /// accepted, but lastCollisionMan is only ever set once.
+    /// accepted and becomes the one throttled.
     /// </summary>
     bool checkCollissionValid(Man collission)
     {
@@ -240,6 +240,8 @@ public class FightCollider : MonoBehaviour
         }
         else
         {
+            lastCollisionMan = collission;
+            lastCollissionTime = Time.realtimeSinceStartup;
             return true;
         }
     }

@@ -266,7 +266,6 @@ public class GaintGameManager : MonoBehaviour
         // Saved so resume restores the previous scale instead of forcing 1.
         lastScaleTime = Time.timeScale;
         Time.timeScale = 0f;
-        isone = false;
 
     }
 
@@ -277,7 +276,6 @@ public class GaintGameManager : MonoBehaviour
         SoundManager.instance.playClick();
         pausePanel.SetActive(false);
         Time.timeScale = lastScaleTime;
-        isone = false;
 
     }
 

@@ -40,7 +40,7 @@ public class LevelSelectController : MonoBehaviour
         size.x = totalWidth;
         (levelPageParent as RectTransform).sizeDelta = size;
         // Opens near the furthest unlocked level, e.g. unlocked level 10 gives page 1.
-        pageIndex = (OneLevelMode.getUnlockedLevel() + 1) / levelsCountInPage;
+        pageIndex = OneLevelMode.getUnlockedLevel() / levelsCountInPage;
     }
     void Update()
     {

@@ -37,12 +37,13 @@ public class VideoTimeLevel : MonoBehaviour
     IEnumerator countDown()
     {
         float baseTime = CountDownTime;
+        float timeLeft = baseTime;
         while (true)
         {
-            circle.fillAmount = CountDownTime / baseTime;
+            circle.fillAmount = timeLeft / baseTime;
             yield return 0;
-            CountDownTime -= Time.deltaTime;
-            if (CountDownTime < 0)
+            timeLeft -= Time.deltaTime;
+            if (timeLeft < 0)
             {
                 circle.fillAmount = 0;
                 // Waits one more frame so the empty ring is drawn before the screen moves on.

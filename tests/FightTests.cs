@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -22,6 +23,15 @@ public class FightTests
         player.attackAvoid.Add("AI");
         Play.Touch(Play.Part(player, "weaponAttack"), Play.Part(ai, "head"));
         Assert.Equal(hp - 40, ai.HP);
+        // A new opponent is hurt at once, then throttled like the first.
+        Play.Fight(3);
+        ManAI[] ais = Engine.Objects.Select(o => o.GetComponent<ManAI>()).Where(m => m && m.isActiveAndEnabled).ToArray();
+        FightCollider weapon = Play.Part(Play.Player, "weaponAttack");
+        Play.Touch(weapon, Play.Part(ais[0], "head"));
+        hp = ais[1].HP;
+        Play.Touch(weapon, Play.Part(ais[1], "head"));
+        Play.Touch(weapon, Play.Part(ais[1], "body"));
+        Assert.Equal(hp - 20, ais[1].HP);
     }
 
     [Fact]
@@ -52,7 +62,7 @@ public class FightTests
         kill(Play.Player);
         Play.Do("wait 2.1");
         Assert.True(Play.Shown("videoPanel"));
-        Play.Do("click " + button, "wait 0.5");
+        Play.Do("click " + button, "wait 0.5", "click pause", "click resume");
         Assert.False(Play.Shown("videoPanel"));
         Assert.False(Play.Shown("resultPanel"));
         Assert.True(Play.Player.isAlive());

@@ -28,6 +28,9 @@ public class MenuTests
         Play.Do("click 关卡 10");
         Assert.Equal("OneLevel_gaint", SceneManager.GetActiveScene().name);
         Assert.Equal(9, OneLevelMode.getLevelCurrent());
+        OneLevelMode.unlockLevel(7);
+        Play.Do("open LevelSelect");
+        Assert.Equal(0, Play.Find<PageView>().currentPageIndex);
     }
 
     [Fact]
