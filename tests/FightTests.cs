@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -25,7 +24,7 @@ public class FightTests
         Assert.Equal(hp - 40, ai.HP);
         // A new opponent is hurt at once, then throttled like the first.
         Play.Fight(3);
-        ManAI[] ais = Engine.Objects.Select(o => o.GetComponent<ManAI>()).Where(m => m && m.isActiveAndEnabled).ToArray();
+        ManAI[] ais = Play.All<ManAI>();
         FightCollider weapon = Play.Part(Play.Player, "weaponAttack");
         Play.Touch(weapon, Play.Part(ais[0], "head"));
         hp = ais[1].HP;

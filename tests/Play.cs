@@ -41,9 +41,12 @@ static class Play
         return Host.Screen();
     }
 
+    /// <summary>Each one, active and enabled, oldest first.</summary>
+    public static T[] All<T>() where T : Component
+        => Engine.Objects.Select(o => o.GetComponent<T>()).Where(c => c && c.isActiveAndEnabled()).ToArray();
+
     /// <summary>The newest one, active and enabled.</summary>
-    public static T Find<T>() where T : Component
-        => Engine.Objects.Select(o => o.GetComponent<T>()).LastOrDefault(c => c && c.isActiveAndEnabled());
+    public static T Find<T>() where T : Component => All<T>().LastOrDefault();
 
     static bool isActiveAndEnabled(this Component c) => !(c is Behaviour b) || b.isActiveAndEnabled;
 
