@@ -37,7 +37,7 @@ public class GaintGameManager : MonoBehaviour
 
     public TimeCount timeCount;
 
-    private float lastScaleTime;
+    private float lastTimeScale;
 
     private int enemyCount;
     private int killCount;
@@ -45,7 +45,7 @@ public class GaintGameManager : MonoBehaviour
     private LevelConfig levelConfig;
 
     private static int showTimes = 0;
-    private bool isone = false;
+    private bool revived = false;
 
     public GameObject exitPanel;
 
@@ -155,12 +155,12 @@ public class GaintGameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The first loss offers a revive video. After a revive, WatchVideo has set isone, so the next
-    /// loss opens the failed result panel.
+    /// The first loss offers a revive video. After a revive, WatchVideo has set revived, so the
+    /// next loss opens the failed result panel.
     /// </summary>
     void fail()
     {
-        if (isone==false) {
+        if (revived==false) {
             Debug.Log("111111111111");
             videoPanel.SetActive(true);
             EventService.Instance.GetEvent<MessageImp.GAME_FINISH>().Publish();
@@ -264,7 +264,7 @@ public class GaintGameManager : MonoBehaviour
         SoundManager.instance.playClick();
         pausePanel.SetActive(true);
         // Saved so resume restores the previous scale instead of forcing 1.
-        lastScaleTime = Time.timeScale;
+        lastTimeScale = Time.timeScale;
         Time.timeScale = 0f;
 
     }
@@ -275,7 +275,7 @@ public class GaintGameManager : MonoBehaviour
 
         SoundManager.instance.playClick();
         pausePanel.SetActive(false);
-        Time.timeScale = lastScaleTime;
+        Time.timeScale = lastTimeScale;
 
     }
 
@@ -306,7 +306,7 @@ public class GaintGameManager : MonoBehaviour
     /// </summary>
     public void WatchVideo()
     {
-        isone = true;
+        revived = true;
         videoPanel.SetActive(false);
       
         EventService.Instance.GetEvent<MessageImp.GAME_RELIVE>().Publish();
@@ -321,7 +321,7 @@ public class GaintGameManager : MonoBehaviour
         // Saved before loading so the next scene's Awake reads the new level.
         OneLevelMode.saveLevelCurrent(level + 1);
         SceneManager.LoadScene(OneLevelMode.getSceneName());
-        isone = false;
+        revived = false;
     }
 
     public void home()
