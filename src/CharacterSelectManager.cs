@@ -111,8 +111,6 @@ public class CharacterSelectManager : MonoBehaviour
                     Data.unlockCharacter(characters[currentCharacterIndex].id);
                     // Reloaded so the list matches what Data stored.
                     unlockCharacters = Data.getUnlockedCharacters();
-                    Dictionary<string, object> dic = new Dictionary<string, object>();
-                    dic.Add("character", characters[currentCharacterIndex].name);
                 } break;
         }
     }
@@ -128,8 +126,6 @@ public class CharacterSelectManager : MonoBehaviour
         selectBtn.SetActive(true);
         Data.unlockCharacter(characters[currentCharacterIndex].id);
         unlockCharacters = Data.getUnlockedCharacters();
-        Dictionary<string, object> dic = new Dictionary<string, object>();
-        dic.Add("character", characters[currentCharacterIndex].name);
     }
 
     public void select()
@@ -137,8 +133,6 @@ public class CharacterSelectManager : MonoBehaviour
         SoundManager.instance.playClick();
         Data.saveCharacterPlayer1(characters[currentCharacterIndex].id);
         continueGame();
-        Dictionary<string, object> dic = new Dictionary<string, object>();
-        dic.Add("character", characters[currentCharacterIndex].name);
     }
 
     public void back()

@@ -149,8 +149,6 @@ public class GaintGameManager : MonoBehaviour
         starTxt2.color = starTxtColorFail;
         star3.overrideSprite = starFail;
         starTxt3.color = starTxtColorFail;
-        var dic = new Dictionary<string, object>();
-        dic.Add("level", level + string.Empty);
         showInterstitial();
     }
 
@@ -244,8 +242,6 @@ public class GaintGameManager : MonoBehaviour
         }
         OneLevelMode.saveLevelStart(level, starCount);
 
-        var dic = new Dictionary<string, object>();
-        dic.Add("level", OneLevelMode.getLevelCurrent() + string.Empty);
         showInterstitial();
     }
 
