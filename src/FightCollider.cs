@@ -147,10 +147,10 @@ public class FightCollider : MonoBehaviour
             owner.onCollission(otherFc.owner);
             otherFc.owner.onCollission(owner);
             Vector2 pos = collision.contacts[0].point;
-            Vector2 dir = (Vector2)otherFc.gameObject.transform.position;
+            Vector2 otherPos = otherFc.gameObject.transform.position;
             // Points from the other part's centre to the contact point. For example, a contact at
             // (1,0) with the other part at (0,0) gives a force of (150,0).
-            Vector2 newForce = (collision.contacts[0].point - dir).normalized * COLLISION_BOUNDS_FORCE;
+            Vector2 newForce = (collision.contacts[0].point - otherPos).normalized * COLLISION_BOUNDS_FORCE;
             try
             {
                 // Uses this part's body, or its parent's. Any exception, such as a missing parent,
@@ -198,12 +198,12 @@ public class FightCollider : MonoBehaviour
             }
             if (!attackValid)//是否和别人的attackList重复
             {
-                List<string> attackTags2 = otherFc.getAttackList();
+                List<string> otherAttackTags = otherFc.getAttackList();
                 // The no-damage splash appears only when neither side's list names the other's
                 // tag.
                 if (attackTags == null || attackTags.Count == 0 || !attackTags.Contains(collision.gameObject.tag))
                 {
-                    if (attackTags2 == null || attackTags2.Count == 0  || !attackTags2.Contains(gameObject.tag))
+                    if (otherAttackTags == null || otherAttackTags.Count == 0  || !otherAttackTags.Contains(gameObject.tag))
                     {
                         GameObject blood = Instantiate(bloodNoPrefab, hitPos, Quaternion.identity);
                         Destroy(blood, 1.5f);
@@ -218,15 +218,15 @@ public class FightCollider : MonoBehaviour
     /// Uses real time, so pause and timeScale don't affect it. A different opponent is always
     /// accepted and becomes the one throttled.
     /// </summary>
-    bool checkCollissionValid(Man collission)
+    bool checkCollissionValid(Man man)
     {
         if (lastCollisionMan == null)
         {
-            lastCollisionMan = collission;
+            lastCollisionMan = man;
             lastCollissionTime = Time.realtimeSinceStartup;
             return true;
         }
-        if (lastCollisionMan == collission)
+        if (lastCollisionMan == man)
         {
             if (Time.realtimeSinceStartup - lastCollissionTime < 0.5f)
             {
@@ -240,7 +240,7 @@ public class FightCollider : MonoBehaviour
         }
         else
         {
-            lastCollisionMan = collission;
+            lastCollisionMan = man;
             lastCollissionTime = Time.realtimeSinceStartup;
             return true;
         }
