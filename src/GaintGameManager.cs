@@ -307,7 +307,7 @@ public class GaintGameManager : MonoBehaviour
       
         EventService.Instance.GetEvent<MessageImp.GAME_RELIVE>().Publish();
         gain.GenPlayer();
-        timeCount.revoid(timeCount.value);
+        timeCount.revive(timeCount.value);
         resultPanel.SetActive(false);
     }
 

@@ -40,7 +40,7 @@ public class TimeCount : MonoBehaviour
     }
 
     // After a revive: counts on from value.
-    public void revoid(float value)
+    public void revive(float value)
     {
         this.value = value;
         counting = true;
