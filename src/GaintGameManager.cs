@@ -240,7 +240,7 @@ public class GaintGameManager : MonoBehaviour
             star3.overrideSprite = starFail;
             starTxt3.color = starTxtColorFail;
         }
-        OneLevelMode.saveLevelStart(level, starCount);
+        OneLevelMode.saveLevelStar(level, starCount);
 
         showInterstitial();
     }

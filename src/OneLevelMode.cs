@@ -35,7 +35,7 @@ public class OneLevelMode
         return PlayerPrefs.GetInt("level_star_" + level, 0);
     }
 
-    public static void saveLevelStart(int level, int star)
+    public static void saveLevelStar(int level, int star)
     {
         PlayerPrefs.SetInt("level_star_" + level, star);
         PlayerPrefs.Save();

@@ -10,7 +10,7 @@ public class MenuTests
     {
         Play.Fresh();
         OneLevelMode.unlockLevel(9);
-        OneLevelMode.saveLevelStart(0, 2);
+        OneLevelMode.saveLevelStar(0, 2);
         string screen = Play.Do("open LevelSelect");
         Assert.Equal(1, Play.Find<PageView>().currentPageIndex);
         Assert.Contains("[btn] 关卡 10 <Image/Level/unlock>", screen);
