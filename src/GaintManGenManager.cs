@@ -86,7 +86,7 @@ public class GaintManGenManager : MonoBehaviour
         manPlayer.damageRate = manConfig.dr;
         namePlayer.text = character.name;
         headPlayer.overrideSprite = Resources.Load<Sprite>(character.head);
-        manPlayer.setAttackListener((attackAI, targetCollision, ownerCollission, hitPos) =>
+        manPlayer.setAttackListener((attackAI, targetCollider, ownerCollider, hitPos) =>
         {
             // With several AIs, the struck AI's HP shows for 3 s. Each hit restarts the timer.
             if (config.aiConfig.Count != 1)
